@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Buys a speed upgrade for the car in the middle.
+/// </summary>
+public class Button_Garage_UpgradeSpeed : DisableableButton 
+{
+	//-------------------------------
+	// Fields
+	//-------------------------------
+
+	public UILabel Label;
+
+
+
+	//-------------------------------
+	// MonoBehaviour Methods
+	//-------------------------------
+
+	void OnClick()
+	{
+		// The price and the 100 cap are checked in the garage controller.
+		Vallarix.Instance.GarageController.BuySpeedUpgrade();
+	}
+}
