@@ -26,7 +26,7 @@ public class Button_Options_RestoreOldPurchases : MonoBehaviour
 
         foreach (var purchase in purchases)
         {
-            if (purchase.PurchaseState != VallarixPaymentPurchaseResult.State.Purchased)
+            if (purchase.PurchaseState != VallarixPaymentPurchaseStates.Purchased)
                 continue;
 
             switch (purchase.ProductId)

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using VallarixJsonObject = Boomlagoon.JSON.JSONObject;
+using VallarixJsonArray = Boomlagoon.JSON.JSONArray;
+using VallarixJsonValue = Boomlagoon.JSON.JSONValue;
 
 /// <summary>
 /// Forwards to the Java payment class and parses its JSON replies; Initialize must run first.

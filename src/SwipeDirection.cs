@@ -1,0 +1,6 @@
+public enum SwipeDirection {
+	Left,
+	Right,
+	Up,
+	Down
+}
