@@ -78,7 +78,7 @@ public class VallarixPayment : MonoBehaviour {
 
     private void PurchaseCompleted(string purchaseJson) {
         var purchase = _instance.ParsePurchaseData(purchaseJson);
-        Debug.Log("VallarixPayment: PurchaseCompleted " + purchase.ProductId);
+        Debug.Log(string.Format("VallarixPayment: PurchaseCompleted {0}", purchase.ProductId));
         if (OnPurchaseCompleted != null)
             OnPurchaseCompleted(purchase);
     }
