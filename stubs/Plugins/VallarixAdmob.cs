@@ -61,7 +61,7 @@ namespace com.vallarix.admob {
 		public void SetBannerPosition(int horizontal, int vertical) {
 			_bannerHorizontal = horizontal;
 			_bannerVertical = vertical;
-			Log(string.Format("banner {0} at {1}", _isBannerShown ? "shown" : "hidden", PositionName()));
+			Log(string.Format("banner moved to {0} ({1})", PositionName(), _isBannerShown ? "shown" : "hidden"));
 		}
 
 		public void StartInterstitial(string publisherId) {
