@@ -42,6 +42,7 @@ public class GameController : MonoBehaviour
 
 	private const float PlayerY = -200;
 	private const float Acceleration = 40;
+	private float _metresOver120;
 
 
 
@@ -51,7 +52,16 @@ public class GameController : MonoBehaviour
 
 	public GameMode Mode { get; private set; }
 	public GameModeType GameModeType { get; private set; }
-	public float Score { get; private set; }
+	/// <summary>
+	/// The whole metres driven over 120 km/h.
+	/// </summary>
+	public float Score
+	{
+		get
+		{
+			return (int)_metresOver120;
+		}
+	}
 	/// <summary>
 	/// Seconds since the start of the race.
 	/// </summary>
@@ -101,9 +111,8 @@ public class GameController : MonoBehaviour
 		TimePassed += Time.deltaTime;
 		var kilometres = PixelsPerSecond * Time.deltaTime / 3600;
 		Distance += kilometres;
-		// The score counts the metres driven over 120 km/h.
 		if (PixelsPerSecond > 120)
-			Score += kilometres * 1000;
+			_metresOver120 += kilometres * 1000;
 		UpdateLabels();
 
 		Mode.IncreaseAggresiveness(Distance);
@@ -150,7 +159,7 @@ public class GameController : MonoBehaviour
 		IsPaused = false;
 		IsGameOver = false;
 		PixelsPerSecond = 0;
-		Score = 0;
+		_metresOver120 = 0;
 		TimePassed = 0;
 		Distance = 0;
 
@@ -212,6 +221,7 @@ public class GameController : MonoBehaviour
 	{
 		IsGameOver = true;
 		PixelsPerSecond = 0;
+		UpdateLabels();
 		Vallarix.Instance.OpenWindow(VallarixWindows.GameOverMenu);
 	}
 
