@@ -47,16 +47,24 @@ public class OptionsController : MonoBehaviour
     public void ResetGameData()
     {
         InformationScreenController.Initialize(Loc.Options_Reset_, Loc.Options_Are_you_sure_to_reset_game_data_, true);
+        InformationScreenController.OnLeftButtonClicked += ResetGameDataRejected;
         InformationScreenController.OnRightButtonClicked += ResetGameDataAccepted;
     }
 
     void ResetGameDataAccepted()
     {
+        InformationScreenController.OnLeftButtonClicked -= ResetGameDataRejected;
         InformationScreenController.OnRightButtonClicked -= ResetGameDataAccepted;
         var path = Path.Combine(Application.persistentDataPath, "userdata.json");
         File.Delete(path);
         Vallarix.Instance.UserData.Cars.Clear();
         Vallarix.Instance.LoadUserData();
+    }
+
+    void ResetGameDataRejected()
+    {
+        InformationScreenController.OnLeftButtonClicked -= ResetGameDataRejected;
+        InformationScreenController.OnRightButtonClicked -= ResetGameDataAccepted;
     }
 
     public void AskForCalibration()
