@@ -129,10 +129,6 @@ namespace Boomlagoon.JSON {
 			_values[key] = value;
 		}
 
-		public bool ContainsKey(string key) {
-			return _values.ContainsKey(key);
-		}
-
 		public string GetString(string key) {
 			JSONValue value = Get(key, JSONValueType.String);
 			return value == null ? null : value.Str;
@@ -224,8 +220,6 @@ namespace Boomlagoon.JSON {
 		}
 
 		public int Length { get { return _values.Count; } }
-
-		public JSONValue this[int index] { get { return _values[index]; } }
 
 		public IEnumerator<JSONValue> GetEnumerator() {
 			return _values.GetEnumerator();

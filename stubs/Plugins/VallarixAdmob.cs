@@ -27,7 +27,6 @@ namespace com.vallarix.admob {
 		/// 0 Top, 1 Middle, 2 Bottom.
 		/// </summary>
 		public static int BannerVertical { get { return _bannerVertical; } }
-		public static bool IsInterstitialLoaded { get { return _isInterstitialLoaded; } }
 		public static int InterstitialsShown { get { return _interstitialsShown; } }
 
 		public void Initialize(string[] testDevices) {

@@ -18,14 +18,7 @@ namespace UnityEngine {
 		/// </summary>
 		public static bool QuitRequested;
 
-		public static int FrameCount;
-
-		/// <summary>
-		/// The objects at the top of the scene, in the order they were made.
-		/// </summary>
-		public static GameObject[] RootObjects {
-			get { return Roots.ToArray(); }
-		}
+		internal static int FrameCount;
 
 		/// <summary>
 		/// Starts anew, as the engine does when it reloads the scripts: the scene is dropped and

@@ -223,14 +223,6 @@ namespace UnityEngine {
 			get { return _parent == null ? localPosition : _parent.position + Vector3.Scale(_parent.lossyScale, localPosition); }
 		}
 
-		public int childCount {
-			get { return Children.Count; }
-		}
-
-		public Transform GetChild(int index) {
-			return Children[index];
-		}
-
 		public IEnumerator GetEnumerator() {
 			return Children.ToArray().GetEnumerator();
 		}
@@ -259,10 +251,6 @@ namespace UnityEngine {
 
 		public Coroutine StartCoroutine(IEnumerator routine) {
 			return Engine.StartCoroutine(this, routine);
-		}
-
-		public void StopAllCoroutines() {
-			Engine.StopCoroutines(this);
 		}
 	}
 
