@@ -15,10 +15,6 @@ namespace UnityEngine {
 			set { _name = value; }
 		}
 
-		public static void Destroy(Object obj) {
-			DestroyImmediate(obj);
-		}
-
 		public static void DestroyImmediate(Object obj) {
 			if (obj == null) return;
 			var gameObject = obj as GameObject;
@@ -186,10 +182,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T>() where T : class {
 			return gameObject.GetComponent<T>();
-		}
-
-		public void SendMessage(string methodName, object value = null) {
-			gameObject.SendMessage(methodName, value);
 		}
 	}
 
