@@ -281,8 +281,8 @@ public partial class Scene {
 	}
 
 	/// <summary>
-	/// The open windows, then each active label with text, each active sprite (name and size) and
-	/// each active clickable object.
+	/// The open windows, then each active label with text, each active sprite (name, size and
+	/// place) and each active clickable object.
 	/// </summary>
 	public string Show() {
 		var lines = new List<string> {"open: " + string.Join(", ", OpenWindows())};
@@ -291,7 +291,7 @@ public partial class Scene {
 			var label = gameObject.GetComponent<UILabel>();
 			if (label != null && label.text.Length > 0) lines.Add(string.Format("  {0}: {1}", gameObject.name, label.text));
 			var sprite = gameObject.GetComponent<UISprite>();
-			if (sprite != null) lines.Add(string.Format("  {0}: sprite {1} {2}x{3}", gameObject.name, sprite.spriteName, sprite.width, sprite.height));
+			if (sprite != null) lines.Add(string.Format("  {0}: sprite {1} {2}x{3} at {4}", gameObject.name, sprite.spriteName, sprite.width, sprite.height, (Vector2) sprite.transform.localPosition));
 			if (IsClickable(gameObject)) clickable.Add(gameObject.name);
 		}
 		lines.Add("clickable: " + string.Join(", ", clickable));
