@@ -223,7 +223,7 @@ public class VallarixGestureManager : MonoBehaviour {
 						// before release.
 						if (!currentTouchData._isSwipeFailed && Time.time - currentTouchData._lastMoveTime < 1.5f) {
 							FireOnSwipeEvent(selectedFingerId, currentTouchData._startPoint, currentTouchData._swipeDirection,
-								(currentTouchData._touchPoint.x - currentTouchData._startPoint.x) / (Time.time - currentTouchData._startTime));
+								(Direction == Directions.Vertical ? currentTouchData._touchPoint.y - currentTouchData._startPoint.y : currentTouchData._touchPoint.x - currentTouchData._startPoint.x) / (Time.time - currentTouchData._startTime));
 						}
 					}
 					else {
@@ -260,14 +260,14 @@ public class VallarixGestureManager : MonoBehaviour {
 							// Each step must keep going the same way by more than 2 px, and less
 							// than 1.5 s may pass between moves, or the swipe is failed for good.
 							if ((currentTouchData._swipeDirection == SwipeDirection.Right && currentTouchData._deltaMove.x < 2) ||
-							    (currentTouchData._swipeDirection == SwipeDirection.Left && currentTouchData._deltaMove.x > 2) ||
+							    (currentTouchData._swipeDirection == SwipeDirection.Left && currentTouchData._deltaMove.x > -2) ||
 							    ( Time.time - currentTouchData._lastMoveTime > 1.5f)) {
 								currentTouchData._isSwipeFailed = true;
 							}
 						}
 						else if (Direction == Directions.Vertical) {
 							if ((currentTouchData._swipeDirection == SwipeDirection.Up && currentTouchData._deltaMove.y < 2) ||
-							    (currentTouchData._swipeDirection == SwipeDirection.Down && currentTouchData._deltaMove.y > 2) ||
+							    (currentTouchData._swipeDirection == SwipeDirection.Down && currentTouchData._deltaMove.y > -2) ||
 							    (Time.time - currentTouchData._lastMoveTime > 1.5f)) {
 								currentTouchData._isSwipeFailed = true;
 							}
