@@ -13,6 +13,7 @@ public partial class Scene {
 
 	public GameObject Root;
 	private readonly List<GameObject> _windows = new List<GameObject>();
+	private GameObject _dialog, _busy;
 
 	public static Scene Build() {
 		var scene = new Scene();
@@ -52,7 +53,7 @@ public partial class Scene {
 		vallarix.StoreController = BuildStore(Window<StoreController>("Store", root));
 		vallarix.OptionsController = BuildOptions(Window<OptionsController>("Options", root));
 		BuildInformationScreen(Add<InformationScreenController>("InformationScreen", root));
-		vallarix.LoadingScreen = Make("LoadingScreen", root);
+		vallarix.LoadingScreen = _busy = Make("LoadingScreen", root);
 		vallarix.LoadingScreen.SetActive(false);
 		_windows.Add(vallarix.LoadingScreen);
 		// The race's window is open behind the loading bar; the others wait closed.
@@ -193,7 +194,7 @@ public partial class Scene {
 		information.ButtonRight = Button<Button_Information_Right>("Yes", information.ButtonContainer).gameObject;
 		information.ButtonLeft = Button<Button_Information_Left>("No", information.ButtonContainer).gameObject;
 		information.ButtonMiddle = Button<Button_Information_Middle>("Ok", information.ButtonContainer).gameObject;
-		_windows.Add(information.gameObject);
+		_windows.Add(_dialog = information.gameObject);
 	}
 
 	//-------------------------------
@@ -257,9 +258,12 @@ public partial class Scene {
 
 	/// <summary>
 	/// The active object of that name that takes clicks: its collider is on and it has OnClick.
+	/// The dialog and the busy overlay cover the screen: while the dialog is open only its own
+	/// buttons take a click, and while the overlay is open none does.
 	/// </summary>
 	public GameObject Clickable(string name) {
-		foreach (var gameObject in All(Root.transform, true)) {
+		if (!_dialog.activeSelf && _busy.activeSelf) return null;
+		foreach (var gameObject in All((_dialog.activeSelf ? _dialog : Root).transform, true)) {
 			if ((name == null || gameObject.name == name) && IsClickable(gameObject)) return gameObject;
 		}
 		return null;
@@ -292,7 +296,7 @@ public partial class Scene {
 			if (label != null && label.text.Length > 0) lines.Add(string.Format("  {0}: {1}", gameObject.name, label.text));
 			var sprite = gameObject.GetComponent<UISprite>();
 			if (sprite != null) lines.Add(string.Format("  {0}: sprite {1} {2}x{3} at {4}", gameObject.name, sprite.spriteName, sprite.width, sprite.height, (Vector2) sprite.transform.localPosition));
-			if (IsClickable(gameObject)) clickable.Add(gameObject.name);
+			if (IsClickable(gameObject) && Clickable(gameObject.name) == gameObject) clickable.Add(gameObject.name);
 		}
 		lines.Add("clickable: " + string.Join(", ", clickable));
 		return string.Join(Environment.NewLine, lines);

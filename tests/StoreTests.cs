@@ -30,7 +30,7 @@ public class StoreTests {
 			play.Run("open Store", "frames 2");
 			Assert.Equal(Loc.Store_Connection_Failed, play.Text("InformationContent"));
 			Billing.FailNextBind = true;
-			play.Run("open Options", "click RestoreOldPurchases", "frames 1");
+			play.Run("click Ok", "open Options", "click RestoreOldPurchases", "frames 1");
 			Assert.Equal(Loc.Store_Old_Purchase_Failed, play.Text("InformationContent"));
 			Assert.False(play.IsActive("LoadingScreen"));
 		}
