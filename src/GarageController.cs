@@ -288,6 +288,13 @@ public class GarageController : MonoBehaviour
 			LabelHandlingUpgrade.EnableButton();
 			LabelHandlingUpgrade.Label.text = string.Format(Loc.Garage_Upgrade_Handling_, targetHandling * 100 * car.HandlingUpgrade);
 		}
+		// An unowned car shows its upgrade prices, but only an owned car can be upgraded.
+		if (!Vallarix.Instance.UserData.Cars.ContainsKey(_carInTheMiddle))
+		{
+			LabelSpeedUpgrade.DisableButton();
+			LabelBrakingUpgrade.DisableButton();
+			LabelHandlingUpgrade.DisableButton();
+		}
 		// About 20 frames of easing toward the new width; each stat point is 2.5 px, so 100 is 250
 		// px.
 		for (float i = 0; i < 1; i += 0.05f)

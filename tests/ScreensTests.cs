@@ -27,6 +27,9 @@ public class ScreensTests {
 			Assert.True(play.IsActive("BuyToUnlock"));
 			Assert.Equal(string.Format(Loc.Garage_Buy_, 1000), play.Text("BuyCarPrice"));
 			Assert.InRange(garage.SliderSpeed.width, 98, 100);
+			Assert.Null(play.Scene.Clickable("UpgradeSpeed"));
+			play.Run("click Color2");
+			Assert.DoesNotContain("KeyNotFoundException", play.Log);
 			play.Run("swipe left", "swipe left", "swipe left", "swipe left", "frames 30");
 			Assert.Equal("Supercar", play.Text("CarName"));
 			Assert.True(play.IsActive("ComingSoon"));
@@ -162,13 +165,13 @@ public class ScreensTests {
 			System.Action no = () => answers.Add("No");
 			InformationScreenController.OnLeftButtonClicked += no;
 			InformationScreenController.OnRightButtonClicked += () => answers.Add("Yes");
+			InformationScreenController.OnMiddleButtonClicked += () => answers.Add("Ok");
 			InformationScreenController.Initialize("Question", "1\n2\n3", true);
 			Assert.Equal(new[] {true, true, false}, new[] {play.IsActive("Yes"), play.IsActive("No"), play.IsActive("Ok")});
 			Assert.Equal(112, play.Scene.Find<UISprite>("InformationBox").height);
 			Assert.Equal(12, play.Scene.Find("InformationButtons").transform.localPosition.y);
 			play.Run("escape", "frames 1");
 			InformationScreenController.OnLeftButtonClicked -= no;
-			InformationScreenController.OnMiddleButtonClicked += () => answers.Add("Ok");
 			InformationScreenController.Initialize("Notice", "1", false);
 			Assert.Equal(new[] {false, false, true}, new[] {play.IsActive("Yes"), play.IsActive("No"), play.IsActive("Ok")});
 			Assert.Equal(72, play.Scene.Find<UISprite>("InformationBox").height);
