@@ -61,10 +61,15 @@ public class InformationScreenController : MonoBehaviour
 
 	private void OnEscapeButtonPressed()
 	{
-		// Escape fires both the left and middle handlers, so it means "no" on a question and "OK"
-		// on a notice.
-		LeftButtonClicked();
-		MiddleButtonClicked();
+		// Escape means "no" on a question and "OK" on a notice.
+		if (ButtonLeft.activeSelf)
+		{
+			LeftButtonClicked();
+		}
+		else
+		{
+			MiddleButtonClicked();
+		}
 	}
 
 
