@@ -33,19 +33,22 @@ public class VallarixGameCenter : MonoBehaviour {
     }
 
     /// <summary>
-    /// Idempotent: a second call returns early, so only one native bridge object is ever created.
+    /// Idempotent: a call after a successful one returns early, so only one native bridge object is
+    /// ever created.
     /// </summary>
     public static void Initialize() {
         if (IsInitialized)
             return;
 
-        // Set before creating the bridge, so a throwing constructor still leaves the flag true and
-        // later calls go to a null bridge.
-        IsInitialized = true;
-
+#if UNITY_IPHONE
+        _instance = new VallarixGameCenter_iOS();
+#else
         _instance = new VallarixGameCenter_Android();
+#endif
         _instance.Initialize();
 
+        // Set once the bridge is up, so a bridge that fails to start leaves later calls ignored.
+        IsInitialized = true;
     }
 
     public static void SignIn() {

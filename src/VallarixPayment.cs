@@ -19,8 +19,11 @@ public class VallarixPayment : MonoBehaviour {
     public static event Action OnPurchaseCanceled;
 
     private void Awake() {
-        // Always the Android backend, as in the other facades.
+#if UNITY_IPHONE
+        _instance = new VallarixPayment_iOS();
+#else
         _instance = new VallarixPayment_Android();
+#endif
         _instance.Initialize();
     }
 
