@@ -26,8 +26,8 @@ public class VallarixAdmob_iOS : IVallarixAdmob {
 	private static extern void _SetBannerPosition(int horizontal, int vertical);
 
 	public void Initialize(string[] testDevices) {
-		// Only the first test device is passed on; an empty array throws here.
-		_Initialize(testDevices[0]);
+		// Only the first test device is passed on; an empty array, as in a release build, passes none.
+		_Initialize(testDevices.Length > 0 ? testDevices[0] : null);
 	}
 
 	public void StartBanner(string publisherId, int bannerSize) {

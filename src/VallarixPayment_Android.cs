@@ -37,6 +37,7 @@ public class VallarixPayment_Android : IVallarixPayment {
         // ambiguous.
         IntPtr methodID = AndroidJNIHelper.GetMethodID(_paymentObject.GetRawClass(), "GetItemList");
         AndroidJNI.CallVoidMethod(_paymentObject.GetRawObject(), methodID, jParams);
+        AndroidJNI.DeleteLocalRef(token);
     }
 
     public void PurchaseItem(string item, string developerPayload) {

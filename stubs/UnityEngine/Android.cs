@@ -48,6 +48,10 @@ namespace UnityEngine {
 			for (var i = 0; i < args.Length; i++) arguments[i] = JniHandles.Get(args[i].l);
 			JniHandles.Invoke(JniHandles.Get(obj), (string) JniHandles.Get(methodID), arguments);
 		}
+
+		public static void DeleteLocalRef(IntPtr obj) {
+			JniHandles.Release(obj);
+		}
 	}
 
 	/// <summary>
@@ -63,6 +67,10 @@ namespace UnityEngine {
 				index = _objects.Count - 1;
 			}
 			return new IntPtr(index + 1);
+		}
+
+		internal static void Release(IntPtr handle) {
+			_objects[handle.ToInt32() - 1] = null;
 		}
 
 		internal static object Get(IntPtr handle) {
