@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using VallarixJsonObject = Boomlagoon.JSON.JSONObject;
-using VallarixJsonArray = Boomlagoon.JSON.JSONArray;
-using VallarixJsonValue = Boomlagoon.JSON.JSONValue;
+using Boomlagoon.JSON;
 
 /// <summary>
 /// Forwards to the Java payment class and parses its JSON replies; Initialize must run first.
@@ -57,10 +55,10 @@ public class VallarixPayment_Android : IVallarixPayment {
 
         // Expects a top-level object whose "Products" key holds the array; each entry must itself
         // be an object.
-        VallarixJsonArray itemsList = VallarixJsonObject.Parse(itemsJson).GetArray("Products");
+        JSONArray itemsList = JSONObject.Parse(itemsJson).GetArray("Products");
 
-        foreach (VallarixJsonValue item in itemsList) {
-            VallarixJsonObject itemObj = item.Obj;
+        foreach (JSONValue item in itemsList) {
+            JSONObject itemObj = item.Obj;
 
             // Price stays a string exactly as the store formats it, such as a price already
             // carrying its currency symbol.
@@ -77,7 +75,7 @@ public class VallarixPayment_Android : IVallarixPayment {
     }
 
     public VallarixPaymentPurchaseResult ParsePurchaseData(string purchaseData) {
-        VallarixJsonObject purchaseObj = VallarixJsonObject.Parse(purchaseData);
+        JSONObject purchaseObj = JSONObject.Parse(purchaseData);
 
         VallarixPaymentPurchaseResult purchase = new VallarixPaymentPurchaseResult() {
             ProductId = purchaseObj.GetString("productId"),
@@ -93,10 +91,10 @@ public class VallarixPayment_Android : IVallarixPayment {
     public List<VallarixPaymentPurchaseResult> ParsePurchaseDataList(string purchaseData) {
         List<VallarixPaymentPurchaseResult> purchases = new List<VallarixPaymentPurchaseResult>();
 
-        VallarixJsonArray purchaseList = VallarixJsonObject.Parse(purchaseData).GetArray("Products");
+        JSONArray purchaseList = JSONObject.Parse(purchaseData).GetArray("Products");
 
-        foreach (VallarixJsonValue item in purchaseList) {
-            VallarixJsonObject itemObj = item.Obj;
+        foreach (JSONValue item in purchaseList) {
+            JSONObject itemObj = item.Obj;
 
             // Each entry is serialised back to text and parsed again, so single and list results
             // share one field mapping.
