@@ -198,8 +198,8 @@ public class GameOverMenuController : MonoBehaviour
 			{
 				yield return new WaitForEndOfFrame();
 				time += Time.deltaTime;
-				float score = Mathf.Lerp(15, 1, time / animationTime);
-				HighscoreHolder.localScale = Vector2.one * score;
+				float scale = Mathf.Lerp(15, 1, time / animationTime);
+				HighscoreHolder.localScale = Vector2.one * scale;
 			}
 		}
 		// Reset outside the if, so the scale is 1 whether or not the badge was shown.
@@ -211,9 +211,9 @@ public class GameOverMenuController : MonoBehaviour
 		{
 			yield return new WaitForEndOfFrame();
 			time += Time.deltaTime;
-			float score = Mathf.Lerp(0, Vallarix.Instance.GameController.TimePassed, time / animationTime);
+			float timePassed = Mathf.Lerp(0, Vallarix.Instance.GameController.TimePassed, time / animationTime);
 			float money = Mathf.Lerp(0, _moneyGainedFromTime, time / animationTime);
-			Label_Time.text = string.Format("{0} {1:00} s.", Loc.GameOverMenu_Time_, score);
+			Label_Time.text = string.Format("{0} {1:00} s.", Loc.GameOverMenu_Time_, timePassed);
 			Label_TimeMoney.text = string.Format("${0:000}", money);
 		}
 		// The leading asterisk is added only to the final time and distance text.
@@ -226,9 +226,9 @@ public class GameOverMenuController : MonoBehaviour
 		{
 			yield return new WaitForEndOfFrame();
 			time += Time.deltaTime;
-			float score = Mathf.Lerp(0, Vallarix.Instance.GameController.Distance, time / animationTime);
+			float distance = Mathf.Lerp(0, Vallarix.Instance.GameController.Distance, time / animationTime);
 			float money = Mathf.Lerp(0, _moneyGainedFromDistance, time / animationTime);
-			Label_Distance.text = string.Format("{0} {1:n1}km.", Loc.GameOverMenu_Distance_, score);
+			Label_Distance.text = string.Format("{0} {1:n1}km.", Loc.GameOverMenu_Distance_, distance);
 			Label_DistanceMoney.text = string.Format("${0:000}", money);
 		}
 		Label_Distance.text = string.Format("*{0} {1:n1}km.", Loc.GameOverMenu_Distance_, Vallarix.Instance.GameController.Distance);
@@ -240,11 +240,11 @@ public class GameOverMenuController : MonoBehaviour
 		{
 			yield return new WaitForEndOfFrame();
 			time += Time.deltaTime;
-			float score = Mathf.Lerp(0, _moneyGained, time / animationTime);
-			Label_MoneySum.text = string.Format("${0:000}", score);
+			float moneySum = Mathf.Lerp(0, _moneyGained, time / animationTime);
+			Label_MoneySum.text = string.Format("${0:000}", moneySum);
 			// The running total is the new balance minus the coins still to be counted, so it ends
 			// on the saved balance.
-			Label_TotalMoney.text = string.Format("${0:000}", Vallarix.Instance.UserData.Money - _moneyGained + score);
+			Label_TotalMoney.text = string.Format("${0:000}", Vallarix.Instance.UserData.Money - _moneyGained + moneySum);
 		}
 		Label_MoneySum.text = string.Format("${0:000}", _moneyGained);
 		Label_TotalMoney.text = string.Format("${0:000}", Vallarix.Instance.UserData.Money);

@@ -125,7 +125,7 @@ public class GarageController : MonoBehaviour
 	// VallarixGestureManager Methods
 	//-------------------------------
 
-	private void OnSwipe(int fingerid, Vector2 startpos, SwipeDirection direction, float velocity)
+	private void OnSwipe(int fingerId, Vector2 startPos, SwipeDirection direction, float velocity)
 	{		
 		// A right swipe shows the previous car and a left swipe the next, clamped to the list.
 		if(direction == SwipeDirection.Right)

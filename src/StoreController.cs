@@ -56,12 +56,12 @@ public class StoreController : MonoBehaviour
     {
         VallarixPayment.OnItemListRetrieved -= OnItemListRetrieved;
 
-        foreach (var hPaymentItem in items)
+        foreach (var paymentItem in items)
         {
-            if (!ItemButtons.ContainsKey(hPaymentItem.ProductId))
+            if (!ItemButtons.ContainsKey(paymentItem.ProductId))
                 continue;
 
-            ItemButtons[hPaymentItem.ProductId].Initialize(hPaymentItem.Price);
+            ItemButtons[paymentItem.ProductId].Initialize(paymentItem.Price);
         }
 
         Vallarix.Instance.LoadingScreen.SetActive(false);

@@ -57,14 +57,14 @@ public class UIViewport : MonoBehaviour
 				(pos1.x - pos0.x) / Screen.width, (pos0.y - pos1.y) / Screen.height);
 
 			// The ortho size follows the rect height: fullSize 1 and height 0.6 give 0.6.
-			float aspect = fullSize * rect.height;
+			float size = fullSize * rect.height;
 
 			// Values are assigned only when they differ from the current ones.
 			if (rect != mCam.rect)
 				mCam.rect = rect;
 
-			if (mCam.orthographicSize != aspect)
-				mCam.orthographicSize = aspect;
+			if (mCam.orthographicSize != size)
+				mCam.orthographicSize = size;
 		}
 	}
 }

@@ -5,16 +5,16 @@ using System.Runtime.InteropServices;
 /// </summary>
 public class VallarixAdmob_iOS : IVallarixAdmob {
 	[DllImport("__Internal")]
-	private static extern void _Initialize(string m_testDeviceId);
+	private static extern void _Initialize(string testDeviceId);
 
 	[DllImport("__Internal")]
-	private static extern void _StartInterstitial(string m_publisherId);
+	private static extern void _StartInterstitial(string publisherId);
 
 	[DllImport("__Internal")]
 	private static extern void _ShowInterstitial();
 
 	[DllImport("__Internal")]
-	private static extern void _StartBanner(string m_publisherId, int bannerSize);
+	private static extern void _StartBanner(string publisherId, int bannerSize);
 
 	[DllImport("__Internal")]
 	private static extern void _ShowBanner();

@@ -26,16 +26,16 @@ public class VallarixPayment_Android : IVallarixPayment {
     /// instead of going through the Call helper.
     /// </summary>
     public void GetItemList(string[] items) {
-        IntPtr token = AndroidJNIHelper.ConvertToJNIArray(items);
+        IntPtr itemsArray = AndroidJNIHelper.ConvertToJNIArray(items);
         
         jvalue[] jParams = new jvalue[1];
-        jParams[0].l = token;
+        jParams[0].l = itemsArray;
 
         // The lookup passes no signature, so overloading GetItemList in Java may make the lookup
         // ambiguous.
         IntPtr methodID = AndroidJNIHelper.GetMethodID(_paymentObject.GetRawClass(), "GetItemList");
         AndroidJNI.CallVoidMethod(_paymentObject.GetRawObject(), methodID, jParams);
-        AndroidJNI.DeleteLocalRef(token);
+        AndroidJNI.DeleteLocalRef(itemsArray);
     }
 
     public void PurchaseItem(string item, string developerPayload) {
