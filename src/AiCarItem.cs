@@ -58,9 +58,8 @@ public class AiCarItem : MonoBehaviour
 
     int SpeedCheck()
     {
-        var rawVector = Vector2.up * 0.2f;
-        var correctVector = (Vector3)rawVector;
-        if (Physics.Raycast(transform.position + correctVector, correctVector, 0.2f))
+        Vector3 ahead = Vector2.up * 0.2f;
+        if (Physics.Raycast(transform.position + ahead, ahead, 0.2f))
         {
             if (Vallarix.Instance.GameController.Mode == GameMode_Straight.Instance)
                 return (int)Mathf.Max(Speed * 0.95f, 50f);

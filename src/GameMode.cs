@@ -12,7 +12,7 @@ public abstract class GameMode
     public void PlaceCar(Vector2 position)
     {
         var aiCar = Vallarix.Instance.GameController.GetCarItem();
-        aiCar.transform.localPosition = (Vector3)position;
+        aiCar.transform.localPosition = position;
         aiCar.gameObject.SetActive(true);
     }
 

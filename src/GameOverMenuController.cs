@@ -82,14 +82,12 @@ public class GameOverMenuController : MonoBehaviour
 		{
 			if (_playCount < 6)
 			{
-				float val = Random.Range(0f, 1f);
-				if (val < 0.75f)
+				if (Random.Range(0f, 1f) < 0.75f)
 					return;
 			}
 			else if (_playCount > 11)
 			{
-				float val = Random.Range(0f, 1f);
-				if (val < 0.85f)
+				if (Random.Range(0f, 1f) < 0.85f)
 					return;
 			}
 			else if (_playCount != 6 && _playCount != 15)

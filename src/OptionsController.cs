@@ -34,12 +34,12 @@ public class OptionsController : MonoBehaviour
     {
         var path = Path.Combine(Application.persistentDataPath, "settings.json");
         var settings = new JSONObject();
-        settings.Add("IsSoundOn", new JSONValue((bool)Vallarix.Instance.IsSoundOn));
-        settings.Add("IsMusicOn", new JSONValue((bool)Vallarix.Instance.IsMusicOn));
-        settings.Add("IsTouchSteering", new JSONValue((bool)Vallarix.Instance.IsTouchSteering));
-        settings.Add("IsAutoAcceleration", new JSONValue((bool)Vallarix.Instance.IsAutoAcceleration));
+        settings.Add("IsSoundOn", new JSONValue(Vallarix.Instance.IsSoundOn));
+        settings.Add("IsMusicOn", new JSONValue(Vallarix.Instance.IsMusicOn));
+        settings.Add("IsTouchSteering", new JSONValue(Vallarix.Instance.IsTouchSteering));
+        settings.Add("IsAutoAcceleration", new JSONValue(Vallarix.Instance.IsAutoAcceleration));
         settings.Add("CurrentLanguage", new JSONValue((int)Vallarix.Instance.CurrentLanguage));
-        settings.Add("SteeringCalibration", new JSONValue((float)Vallarix.Instance.SteeringCalibration));
+        settings.Add("SteeringCalibration", new JSONValue(Vallarix.Instance.SteeringCalibration));
 
         File.WriteAllText(path, settings.ToString());
     }

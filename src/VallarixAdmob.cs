@@ -163,8 +163,7 @@ public class VallarixAdmob : MonoBehaviour {
 	/// </summary>
 	/// <param name="reason">The numeric VallarixAdmobErrorCode of the failure as a string</param>
 	private void OnAdLoadFailed(string reason) {
-		int enumAsInt = int.Parse(reason);
-		var error = (VallarixAdmobErrorCode) enumAsInt;
+		var error = (VallarixAdmobErrorCode) int.Parse(reason);
 		Debug.Log("VallarixAdmob: OnAdLoadFailed: " + error);
 		if (OnInterstitialAdLoadFailed != null) {
 			OnInterstitialAdLoadFailed(error);

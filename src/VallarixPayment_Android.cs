@@ -77,15 +77,13 @@ public class VallarixPayment_Android : IVallarixPayment {
     public VallarixPaymentPurchaseResult ParsePurchaseData(string purchaseData) {
         JSONObject purchaseObj = JSONObject.Parse(purchaseData);
 
-        VallarixPaymentPurchaseResult purchase = new VallarixPaymentPurchaseResult() {
+        return new VallarixPaymentPurchaseResult() {
             ProductId = purchaseObj.GetString("productId"),
             DeveloperPayload = purchaseObj.GetString("developerPayload"),
             OrderId = purchaseObj.GetString("orderId"),
             PurchaseToken = purchaseObj.GetString("purchaseToken"),
             PurchaseState = (VallarixPaymentPurchaseStates)(int) purchaseObj.GetNumber("purchaseState")
         };
-
-        return purchase;
     }
 
     public List<VallarixPaymentPurchaseResult> ParsePurchaseDataList(string purchaseData) {
