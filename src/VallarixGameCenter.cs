@@ -62,8 +62,7 @@ public class VallarixGameCenter : MonoBehaviour {
         if (!IsInitialized)
             return;
 
-        // Cleared here rather than on a callback, because no sign-out callback exists in the shown
-        // code.
+        // Cleared here rather than on a callback, because the plug-in sends no sign-out callback.
         IsLoggedIn = false;
 
         _instance.SignOut();
